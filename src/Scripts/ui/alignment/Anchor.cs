@@ -1,3 +1,4 @@
+using System.Reflection;
 using ni.utils.calc;
 using ni.utils.str;
 
@@ -24,6 +25,19 @@ namespace ni.ui.alignment
         {
             this.xCorrector = xCorrector;
             this.yCorrector = yCorrector;
+        }
+
+        // the name of its field, as Layout.unSerialize reads it
+        public override string ToString()
+        {
+            foreach (FieldInfo field in typeof(Anchor).GetFields())
+            {
+                if (field.GetValue(null) == this)
+                {
+                    return field.Name;
+                }
+            }
+            return base.ToString();
         }
 
         private float getOffsetX(AlignmentHolder alignmentHolder)
