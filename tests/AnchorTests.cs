@@ -39,7 +39,7 @@ namespace ni.Tests
             AlignmentHolder topLeftHolder = what();
 
             Anchor.rb(whatHolder, relativeHolder, -10, 10, Anchor.BOTTOM_RIGHT, true);
-            Anchor.lt(topLeftHolder, relativeHolder, 5, -5, Anchor.TOP_LEFT, true);
+            Anchor.lt(topLeftHolder, relativeHolder, 5, -5, Anchor.BOTTOM_RIGHT, true);
 
             relativeHolder.getWidthCalcVar().setValue(1000);
             at(whatHolder, 890, 50);
@@ -49,7 +49,10 @@ namespace ni.Tests
             at(whatHolder, 790, 150);
 
             relativeHolder.getAbsoluteX().setValue(20);
-            at(topLeftHolder, 25, 695);
+            at(topLeftHolder, -75, 735);
+            topLeftHolder.getWidthCalcVar().setValue(200);
+            topLeftHolder.getHeightCalcVar().setValue(50);
+            at(topLeftHolder, -175, 745);
         }
 
         [Fact]

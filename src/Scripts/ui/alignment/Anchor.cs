@@ -161,6 +161,7 @@ namespace ni.ui.alignment
                 var rule = _createRule(what, relative, Str.Empty, what.getAbsoluteX());
 
                 rule.addSourceValue(relative.getAbsoluteX(), false);
+                rule.addSourceValue(what.getWidthCalcVar(), false);
 
                 rule.delegateCalcFunction = delegate { return _left(what, relative, offsetX, basis, isLinked); };
             }
@@ -211,6 +212,7 @@ namespace ni.ui.alignment
                 var rule = _createRule(what, relative, Str.Empty, what.getAbsoluteY());
 
                 rule.addSourceValue(relative.getAbsoluteY(), false);
+                rule.addSourceValue(what.getHeightCalcVar(), false);
 
                 rule.delegateCalcFunction = delegate { return _top(what, relative, offsetY, basis, isLinked); };
             }
