@@ -40,16 +40,16 @@ namespace ni.Tests
         }
 
         [Fact]
-        public void savedLayoutComesBackWithItsBasis()
+        public void savedLayoutComesBackWithItsBasisAndOffsets()
         {
             JsonSerializer serializer = new JsonSerializer();
-            new CC(myWhat, myRelative, Anchor.CENTER).serialize(serializer);
+            new CC(myWhat, myRelative, Anchor.CENTER, 5, -5).serialize(serializer);
             string json = serializer.ToString();
-            Assert.Equal("{\"anchor\":\"cc\",\"basis\":\"CENTER\"}", json);
+            Assert.Equal("{\"anchor\":\"cc\",\"basis\":\"CENTER\",\"offsetX\":5.0,\"offsetY\":-5.0}", json);
 
             Layout layout = Layout.create(myWhat, myRelative, new JsonSerializer(json));
             Assert.IsType<CC>(layout);
-            executesAt(layout, 350, 320);
+            executesAt(layout, 355, 315);
         }
 
         [Fact]

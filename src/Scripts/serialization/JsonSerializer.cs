@@ -22,6 +22,11 @@ namespace ni.serialization
             myObject[name] = value;
         }
 
+        public void add(string name, float value)
+        {
+            myObject[name] = value;
+        }
+
         public string getString(string name, string defaultValue)
         {
             JToken token = myObject[name];
@@ -30,6 +35,16 @@ namespace ni.serialization
                 return defaultValue;
             }
             return (string)token;
+        }
+
+        public float getFloat(string name, float defaultValue)
+        {
+            JToken token = myObject[name];
+            if (token == null)
+            {
+                return defaultValue;
+            }
+            return (float)token;
         }
 
         public override string ToString()

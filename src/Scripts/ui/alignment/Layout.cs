@@ -81,6 +81,8 @@ namespace ni.ui.alignment
         public virtual void serialize(JsonSerializer serializer) 
         {
             serializer.add("basis", myBasis.ToString());
+            serializer.add("offsetX", OffsetX);
+            serializer.add("offsetY", OffsetY);
         }
 
         public virtual void unSerialize(JsonSerializer serializer)
@@ -106,6 +108,9 @@ namespace ni.ui.alignment
             if (basis == "CENTER") myBasis = Anchor.CENTER;
 
             else myBasis = Anchor.TOP_LEFT;
+
+            OffsetX = serializer.getFloat("offsetX", 0);
+            OffsetY = serializer.getFloat("offsetY", 0);
         }
     }
 
